@@ -1,5 +1,4 @@
-// The start: plays the engine's part. Builds the two scenes, loads scene 0, runs its first frame,
-// then reads typed lines (wait S, esc, or a button's message) and prints the state after each.
+// The start, in the engine's part: builds the scenes, loads scene 0 and runs typed lines (README).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -18,32 +17,34 @@ for (string line; !quit && (line = Console.ReadLine()) != null; Console.WriteLin
 }
 
 public static class Scenes {
-    public static void Register() => Engine.scenes = new Action[] { () => new GameObject("Splash").AddComponent<Splash>(), Game };
+    public static void Register() => Engine.scenes = new Action[] { () => Add<Splash>("Splash"), Game };
 
     static void Game() {
-        UIController ui = new GameObject("UI").AddComponent<UIController>();
+        UIController ui = Add<UIController>("UI");
         ui.allScreens = Enum.GetValues<ScreenBase.ScreenType>().Select(type => {
-            ScreenBase screen = new GameObject(type.ToString()).AddComponent<ScreenBase>();
+            ScreenBase screen = Add<ScreenBase>(type.ToString());
             screen.screenType = type;
             return screen;
         }).ToArray();
-        ui.allPopups = new[] { new GameObject("PausePopup").AddComponent<PopupBase>() };
+        ui.allPopups = new[] { Add<PopupBase>("PausePopup") };
         ui.allPopups[0].popupType = PopupBase.PopupType.PAUSE;
-        ui.gameConroller = new GameObject("BubbleManager").AddComponent<BubbleManager>();
-        SoundsController sounds = new GameObject("Sounds").AddComponent<SoundsController>();
+        ui.gameConroller = Add<BubbleManager>("BubbleManager");
+        SoundsController sounds = Add<SoundsController>("Sounds");
         sounds.click = Source("click", 1);
         sounds.gameplay = Source("gameplay", 0.8f);
         sounds.menu = Source("menu", 0.6f);
         sounds.pause = Source("pause", 1);
         sounds.click.gameObject.AddComponent<SoundChanger>().clips =
             new[] { "click1", "click2", "click3" }.Select(name => new AudioClip { name = name }).ToArray();
-        new GameObject("AdmobManager").AddComponent<AdmobManager>();
-        new GameObject("Camera").AddComponent<Camera>();
-        new GameObject("Corner").AddComponent<SnapToCorner>().aligh = SnapToCorner.AlignCorner.top_left;
+        Add<AdmobManager>("AdmobManager");
+        Add<Camera>("Camera");
+        Add<SnapToCorner>("Corner").aligh = SnapToCorner.AlignCorner.top_left;
     }
 
+    static T Add<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
+
     static AudioSource Source(string name, float volume) {
-        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
+        AudioSource source = Add<AudioSource>(name);
         source.volume = volume;
         return source;
     }
@@ -59,7 +60,7 @@ public static class Scenes {
     public static string State() {
         UIController ui = UIController.instance;
         SoundsController s = SoundsController.instance;
-        if (Application.loadedLevel == 0 || !ui) return "scene " + Application.loadedLevel;
+        if (!ui) return "scene " + Application.loadedLevel;
         BubbleManager game = ui.gameConroller;
         var playing = new[] { s.click, s.gameplay, s.menu, s.pause }.Where(a => a.isPlaying).Select(a => a.gameObject.name + " " + a.volume);
         return $"scene 1 | screen {string.Join(",", ui.allScreens.Where(x => x.gameObject.activeSelf).Select(x => x.screenType))}"

@@ -20,6 +20,12 @@ public class DebugLogger  {
 	[Conditional("DEBUG_LEVEL_WARN")]
 	[Conditional("DEBUG_LEVEL_ERROR")]
 	public static void log( object format, params object[] paramList ) {
+		if(format is string) {
+			string message = string.Format(format as string, paramList);
+			UnityEngine.Debug.Log(message );
+		} else {
+			UnityEngine.Debug.Log(format );
+		}
 	}
 
 	[Conditional("DEBUG_LEVEL_ERROR")]

@@ -7,11 +7,16 @@ public class SnapToCorner : MonoBehaviour {
         // Half the orthographic view height in world units; multiplying by width over height gives
         // half the view width.
         float halfHeight = Camera.main.orthographicSize ;
+        float halfWidth = halfHeight/ Screen.height * Screen.width ;
 
         if ( aligh == AlignCorner.top_left ) {
-            transform.localPosition = new Vector3 ( halfHeight/ Screen.height * Screen.width , -halfHeight , 0  ) ;
+            transform.localPosition = new Vector3 ( -halfWidth , halfHeight , 0  ) ;
+        } else if ( aligh == AlignCorner.top_right ) {
+            transform.localPosition = new Vector3 ( halfWidth , halfHeight , 0  ) ;
+        } else if ( aligh == AlignCorner.bottom_left ) {
+            transform.localPosition = new Vector3 ( -halfWidth , -halfHeight , 0  ) ;
         } else {
-            Debug.LogWarning ("Not completed script") ;
+            transform.localPosition = new Vector3 ( halfWidth , -halfHeight , 0  ) ;
         }
     }
 

@@ -2,7 +2,6 @@
 // call, doing the plain thing; no rendering and no sound device. Engine plays Unity's player loop.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -99,15 +98,15 @@ namespace UnityEngine {
     public static class PlayerPrefs {
         public static readonly string path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
-        static Dictionary<string, float> Load() => (File.Exists(path) ? File.ReadAllLines(path) : new string[0])
-            .Select(l => l.Split('=')).ToDictionary(p => p[0], p => float.Parse(p[1], CultureInfo.InvariantCulture));
+        static Dictionary<string, float> Load() => !File.Exists(path) ? new()
+            : File.ReadAllLines(path).Select(l => l.Split('=')).ToDictionary(p => p[0], p => float.Parse(p[1]));
 
         public static float GetFloat(string key, float defaultValue) => Load().GetValueOrDefault(key, defaultValue);
 
         public static void SetFloat(string key, float value) {
             Dictionary<string, float> prefs = Load();
             prefs[key] = value;
-            File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value.ToString(CultureInfo.InvariantCulture)));
+            File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value));
         }
     }
 
@@ -156,7 +155,7 @@ namespace UnityEngine {
 
     // The player loop: the scenes that the example registers, frames and Invoke in scaled time.
     public static class Engine {
-        public const float frameTime = 0.02f;
+        const float frameTime = 0.02f;
         public static Action[] scenes;
         public static readonly List<GameObject> objects = new();
         internal static readonly HashSet<KeyCode> keysDown = new();

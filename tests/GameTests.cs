@@ -1,13 +1,18 @@
+#define DEBUG_LEVEL_LOG
+#define DEBUG_LEVEL_WARN
+#define DEBUG_LEVEL_ERROR
 using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static PopupBase.PopupType;
 using static ScreenBase.ScreenType;
+using static SnapToCorner.AlignCorner;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test opens the example's scenes afresh, with no saved prefs, and reads what the game prints.
+// Each test starts with no saved prefs and reads what the game prints.
 public class GameTests {
     readonly StringWriter output = new();
     static UIController UI => UIController.instance;
@@ -33,15 +38,14 @@ public class GameTests {
         Open(0);
         Engine.Run(1.96f);
         Assert.Equal(0, Application.loadedLevel);
-        Engine.Run(Engine.frameTime);
+        Engine.Run(0.02f);
         Assert.Equal(1, Application.loadedLevel);
     }
 
     [Fact]
     public void StartShowsTheMainMenuWithMenuMusicAndAnInterstitial() {
         Open(1);
-        Assert.Contains("Start", output.ToString());
-        Assert.Contains("interstitial shown", output.ToString());
+        Assert.Matches("^Start\nAdmobManager: interstitial shown\n$", output.ToString());
         Assert.Equal(MAIN_MENU, Shown);
         Assert.False(PopupShown || Game.isPlaying || Sounds.gameplay.isPlaying);
         Assert.True(Sounds.menu.isPlaying);
@@ -62,13 +66,10 @@ public class GameTests {
     public void PauseStopsTimeAndResumeRestartsIt() {
         Open(1);
         Scenes.Press("OnPause");
-        Assert.True(PopupShown && Game.isPaused && Sounds.pause.isPlaying);
-        Assert.Equal(0, Time.timeScale);
+        Assert.True(PopupShown && Time.timeScale == 0 && Game.isPaused && Sounds.pause.isPlaying);
         Sounds.pause.Stop();
         Scenes.Press("OnResumeGame");
-        Assert.False(PopupShown);
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(Sounds.gameplay.isPlaying && Sounds.pause.isPlaying && Game.isPaused);
+        Assert.True(!PopupShown && Time.timeScale == 1 && Game.isPaused && Sounds.gameplay.isPlaying && Sounds.pause.isPlaying);
         Engine.Run(0.08f);
         Assert.False(Game.isPaused);
     }
@@ -76,11 +77,11 @@ public class GameTests {
     [Fact]
     public void PopupsReplayGameOverMenuFromPauseAndNextLevel() {
         Open(1);
-        UI.OnShowGameOverPopup(PopupBase.PopupType.PAUSE);
+        UI.OnShowGameOverPopup(PAUSE);
         Assert.True(PopupShown && Time.timeScale == 0);
-        UI.ClosePopup(PopupBase.PopupType.PAUSE);
+        UI.ClosePopup(PAUSE);
         Assert.False(PopupShown);
-        UI.OnShowGameOverPopup(PopupBase.PopupType.PAUSE);
+        UI.OnShowGameOverPopup(PAUSE);
         Scenes.Press("OnReplay");
         Assert.True(!PopupShown && Time.timeScale == 1 && Game.isPlaying && Sounds.gameplay.isPlaying);
         UI.OnGameOver();
@@ -88,7 +89,7 @@ public class GameTests {
         Scenes.Press("OnPause");
         Scenes.Press("OnBackToMenuFromPause");
         Assert.True(Shown == MAIN_MENU && !PopupShown && Time.timeScale == 1 && !Game.isPlaying);
-        UI.ShowPopup(PopupBase.PopupType.PAUSE);
+        UI.ShowPopup(PAUSE);
         output.GetStringBuilder().Clear();
         UI.NextLevel();
         Assert.False(PopupShown || Game.isPlaying);
@@ -102,7 +103,7 @@ public class GameTests {
         Open(1);
         Scenes.Press("OnStartGame");
         Engine.Frame(KeyCode.Escape);
-        Assert.DoesNotContain("Application.Quit", output.ToString());
+        Assert.DoesNotContain("Quit", output.ToString());
         Scenes.Press("OnShowMainMenu");
         Engine.Frame(KeyCode.Escape);
         Assert.Contains("Application.Quit", output.ToString());
@@ -132,8 +133,7 @@ public class GameTests {
         Open(1);
         Scenes.Press("OnRateUs");
         Scenes.Press("OnPurchuseNoAds");
-        Assert.Contains("OpenURL market://details?id=com.solberex.kidspiano" + Environment.NewLine, output.ToString());
-        Assert.Contains("OpenURL market://details?id=com.solberex.kidspianopremium", output.ToString());
+        Assert.Matches("kidspiano\n.*kidspianopremium\n$", output.ToString());
     }
 
     [Fact]
@@ -144,7 +144,45 @@ public class GameTests {
             Sounds.PlayNew(Sounds.click.gameObject);
             return Sounds.click.clip;
         }).Distinct().ToArray();
-        Assert.True(Sounds.click.isPlaying && played.Length > 1);
-        Assert.All(played, clip => Assert.Contains(clip, clips));
+        Assert.True(Sounds.click.isPlaying && played.Length > 1 && played.All(clips.Contains));
+    }
+
+    [Theory]
+    [InlineData(top_left, "(-8.33, 5.00, 0.00)")]
+    [InlineData(top_right, "(8.33, 5.00, 0.00)")]
+    [InlineData(bottom_left, "(-8.33, -5.00, 0.00)")]
+    [InlineData(bottom_right, "(8.33, -5.00, 0.00)")]
+    public void SnapToCornerPlacesItsObjectAtThatCornerOfTheView(SnapToCorner.AlignCorner corner, string position) {
+        Application.LoadLevel(1);
+        SnapToCorner snap = UnityEngine.Object.FindObjectOfType<SnapToCorner>();
+        snap.aligh = corner;
+        Engine.Frame();
+        Assert.Equal(position, snap.transform.position.ToString());
+    }
+
+    [Fact]
+    public void DebugLoggerFormatsStringsAndBreaksOnlyOnTheOneArgumentAssert() {
+        DebugLogger.log("log {0}", 1);
+        DebugLogger.log(2);
+        DebugLogger.warn("warn {0}", 3);
+        DebugLogger.warn(4);
+        DebugLogger.error("error {0}", 5);
+        DebugLogger.error(6);
+        DebugLogger.assert(true);
+        DebugLogger.assert(false, "message");
+        DebugLogger.assert(false);
+        Assert.Equal("log 1\n2\nWarning: warn 3\nWarning: 4\nError: error 5\nError: 6\nError: assert failed! message\n"
+            + "Error: assert failed! \nDebug.Break\n", output.ToString());
+    }
+
+    [Fact]
+    public void ExtensionMethodsSetXAndMoveBy() {
+        Transform transform = new GameObject("Moved").transform;
+        transform.position = new Vector3(1, 2, 3);
+        transform.SetX(5);
+        transform.MoveBy(1, 1, 1);
+        transform.MoveBy(new Vector3(1, 2, 3));
+        transform.MoveBy(new Vector2 { x = 1, y = 1 });
+        Assert.Equal("(8.00, 6.00, 7.00)", transform.position.ToString());
     }
 }
