@@ -148,6 +148,7 @@ public class UIController : MonoBehaviour {
 
     public void NextLevel () {
         instance.ShowPopup ( PopupBase.PopupType.NONE ) ;
+        Time.timeScale = 1;
         if ( AdmobManager.instance ) AdmobManager.instance.ShowRequetedInterstita () ;
         gameConroller.Invoke ( "StartGame" ,  0.1f) ;
     }

@@ -89,7 +89,7 @@ public class GameTests {
         Scenes.Press("OnPause");
         Scenes.Press("OnBackToMenuFromPause");
         Assert.True(Shown == MAIN_MENU && !PopupShown && Time.timeScale == 1 && !Game.isPlaying);
-        UI.ShowPopup(PAUSE);
+        UI.OnShowGameOverPopup(PAUSE);
         output.GetStringBuilder().Clear();
         UI.NextLevel();
         Assert.False(PopupShown || Game.isPlaying);
